@@ -57,6 +57,19 @@ public class AnimationManager2DShared : MonoBehaviour
     public virtual void Start()
     {
         this.myTransform = transform;
+        // The inspector gives frame lists as frameDataString; realFrameData is built from it here.
+        int i = 0;
+        while (i < this.animations.Length)
+        {
+            if (!string.IsNullOrEmpty((animations[i]).frameDataString))
+            {
+                foreach (string block in (animations[i]).frameDataString.Split(','))
+                {
+                    ParseBlock(block, i);
+                }
+            }
+            i++;
+        }
         // A negative defaultAnim leaves the component idle until something calls PlayAnimation.
         if (this.defaultAnim > -1)
         {
@@ -164,10 +177,6 @@ public class AnimationManager2DShared : MonoBehaviour
                 frameTime = (1f / (animations[currAnimation]).fps);
             }
         }
-        if (usingFrameData)
-        {
-            currFrameData = ((animations[currAnimation]).realFrameData[currFrame] as FrameData);
-        }
         // Time.deltaTime is used here even when useGlobalDeltaTime is set.
         this.frameTimeCounter += Time.deltaTime;
         if (!((this.frameTimeCounter < frameTime)))
@@ -208,10 +217,13 @@ public class AnimationManager2DShared : MonoBehaviour
         }
         var uvCellSize = new Vector2((1f / this.colCount), (1f / this.rowCount));
         int cFrame = currFrame;
+        // The step or a switch to the queued animation may have changed the frame and the animation.
+        usingFrameData = (((animations[currAnimation]).realFrameData.length != 0));
         if (usingFrameData)
         {
             if (((this.currFrame >= 0)) && ((this.currFrame < (animations[currAnimation]).realFrameData.length)))
             {
+                currFrameData = ((animations[currAnimation]).realFrameData[currFrame] as FrameData);
                 cFrame = currFrameData.frameIndex;
             }
             else

@@ -94,6 +94,40 @@ public class AnimationManagerTests
 
     [Theory]
     [MemberData(nameof(Twins))]
+    public void Start_parses_frameDataString_and_the_list_is_played_at_fps(Type twin)
+    {
+        dynamic m = Make(twin, Anim("Walk", 10, 4, "8,9,10,9"));
+        m.Start();
+
+        Assert.Equal(Cell(9), Step(m));
+        Assert.Equal(Cell(10), Step(m));
+        Assert.Equal(Cell(9), Step(m));
+        Assert.Equal(new Vector2(0f, 0.25f), Step(m));
+    }
+
+    [Theory]
+    [MemberData(nameof(Twins))]
+    public void With_fps_zero_each_frame_is_held_for_its_time_and_a_short_list_throws(Type twin)
+    {
+        var timed = Anim("Timed", 0, 2);
+        timed.realFrameData.Add(new FrameData { frameIndex = 5, frameTime = 0.2f });
+        timed.realFrameData.Add(new FrameData { frameIndex = 6, frameTime = 0.1f });
+        var tooShort = Anim("Short", 0, 2);
+        tooShort.realFrameData.Add(new FrameData { frameIndex = 5, frameTime = 0.1f });
+        dynamic m = Make(twin, timed, tooShort);
+        m.Start();
+
+        Assert.Equal(Cell(5), Step(m));
+        Assert.Equal(Cell(6), Step(m));
+        Assert.Equal(Cell(5), Step(m));
+
+        m.PlayAnimation("Short");
+        Assert.Equal("Error in AnimationManager2D: using frameData, and totalCells > frameData length! @ Tested",
+            Assert.Throws<Exception>(() => { m.Update(); }).Message);
+    }
+
+    [Theory]
+    [MemberData(nameof(Twins))]
     public void Plays_by_name_for_its_loop_count_then_holds_the_last_frame(Type twin)
     {
         dynamic m = Make(twin, Anim("Walk", 10, 4), Anim("Jump", 10, 2));
@@ -135,6 +169,30 @@ public class AnimationManagerTests
         Assert.Equal("Animation Run not found in Tested", Assert.Throws<Exception>(() => { m.PlayAnimation("Run"); }).Message);
         Assert.Equal("Animation Run not found in Tested", Assert.Throws<Exception>(() => { m.QueueAnimation("Run"); }).Message);
         Assert.Equal("Animation 1does not exist!", Assert.Throws<Exception>(() => { m.PlayAnimation(1); }).Message);
+    }
+
+    [Theory]
+    [MemberData(nameof(Twins))]
+    public void Queued_animation_starts_at_the_cycle_end_showing_its_first_cell(Type twin)
+    {
+        dynamic m = Make(twin, Anim("Walk", 10, 4), Anim("Attack", 10, 3, "9,10,11"));
+        m.Start();
+
+        m.PlayAnimation("Attack", false, 0);
+        m.QueueAnimation("Walk");
+        Assert.Equal(Cell(10), Step(m));
+        Assert.Equal(Cell(11), Step(m));
+        Assert.Equal(Cell(0), Step(m));
+        Assert.True(m.IsAnimating("Walk"));
+        Assert.Equal(Cell(1), Step(m));
+
+        m.PlayAnimationNoLoop("Walk");
+        m.PlayAnimation("Attack", true);
+        Step(m);
+        Step(m);
+        Step(m);
+        Assert.Equal(Cell(9), Step(m));
+        Assert.True(m.IsAnimating("Attack"));
     }
 
     [Theory]

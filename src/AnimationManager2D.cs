@@ -71,6 +71,7 @@ public class AnimationManager2D : MonoBehaviour
             i++;
         }
         // A negative defaultAnim leaves the component idle until something calls PlayAnimation.
+        this.animating = false;
         if (this.defaultAnim > -1)
         {
             PlayAnimation(this.defaultAnim);
@@ -148,6 +149,7 @@ public class AnimationManager2D : MonoBehaviour
 
     public virtual void SwitchToNormalTime()
     {
+        this.useGlobalDeltaTime = false;
     }
 
     /// <summary>
@@ -276,7 +278,7 @@ public class AnimationManager2D : MonoBehaviour
     }
 
     /// <summary>
-    /// Sum of per-frame times with 1/fps for zeros; returns 0 for animations played purely by fps.
+    /// Sum of per-frame times with 1/fps for zeros; totalCells/fps for animations played purely by fps.
     /// </summary>
     public virtual float GetCurrentAnimationDuration()
     {
@@ -297,6 +299,10 @@ public class AnimationManager2D : MonoBehaviour
                 }
                 i++;
             }
+        }
+        else
+        {
+            result = ((1f * (animations[currAnimation]).totalCells) / (animations[currAnimation]).fps);
         }
         return result;
     }

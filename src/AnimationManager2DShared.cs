@@ -71,6 +71,7 @@ public class AnimationManager2DShared : MonoBehaviour
             i++;
         }
         // A negative defaultAnim leaves the component idle until something calls PlayAnimation.
+        this.animating = false;
         if (this.defaultAnim > -1)
         {
             PlayAnimation(this.defaultAnim);
@@ -142,6 +143,7 @@ public class AnimationManager2DShared : MonoBehaviour
 
     public virtual void SwitchToNormalTime()
     {
+        this.useGlobalDeltaTime = false;
     }
 
     /// <summary>
@@ -267,7 +269,7 @@ public class AnimationManager2DShared : MonoBehaviour
     }
 
     /// <summary>
-    /// Sum of per-frame times with 1/fps for zeros; returns 0 for animations played purely by fps.
+    /// Sum of per-frame times with 1/fps for zeros; totalCells/fps for animations played purely by fps.
     /// </summary>
     public virtual float GetCurrentAnimationDuration()
     {
@@ -288,6 +290,10 @@ public class AnimationManager2DShared : MonoBehaviour
                 }
                 i++;
             }
+        }
+        else
+        {
+            result = ((1f * (animations[currAnimation]).totalCells) / (animations[currAnimation]).fps);
         }
         return result;
     }

@@ -233,6 +233,20 @@ public class AnimationManagerTests
 
     [Theory]
     [MemberData(nameof(Twins))]
+    public void Duration_is_totalCells_over_fps_or_the_sum_of_the_frame_list_times(Type twin)
+    {
+        var timed = Anim("Timed", 10, 2, "5,6");
+        timed.realFrameData.Add(new FrameData { frameIndex = 7, frameTime = 0.5f });
+        dynamic m = Make(twin, Anim("Walk", 10, 4), timed);
+        m.Start();
+
+        Assert.Equal(0.4f, (float)m.GetCurrentAnimationDuration(), 5);
+        m.PlayAnimation("Timed");
+        Assert.Equal(0.7f, (float)m.GetCurrentAnimationDuration(), 5);
+    }
+
+    [Theory]
+    [MemberData(nameof(Twins))]
     public void RandomFrame_jumps_to_any_frame_of_the_current_animation(Type twin)
     {
         dynamic m = Make(twin, Anim("Walk", 10, 4));
@@ -246,5 +260,34 @@ public class AnimationManagerTests
         }
 
         Assert.Equal(new HashSet<int> { 0, 1, 2, 3 }, seen);
+    }
+
+    [Theory]
+    [MemberData(nameof(Twins))]
+    public void Negative_default_anim_stays_idle_until_PlayAnimation(Type twin)
+    {
+        dynamic m = Make(twin, Anim("Walk", 10, 4));
+        m.defaultAnim = -1;
+        m.Start();
+
+        Assert.False(m.IsAnimating());
+        Assert.Equal(new Vector2(0, 0), Step(m));
+        m.PlayAnimation(0);
+        Assert.Equal(Cell(1), Step(m));
+    }
+
+    [Theory]
+    [MemberData(nameof(Twins))]
+    public void GetTheTime_answers_real_time_after_SwitchToGlobalTime_and_game_time_after_SwitchToNormalTime(Type twin)
+    {
+        dynamic m = Make(twin, Anim("Walk", 10, 4));
+        Time.time = 5f;
+        Time.realtimeSinceStartup = 7f;
+
+        Assert.Equal(5f, (float)m.GetTheTime());
+        m.SwitchToGlobalTime();
+        Assert.Equal(7f, (float)m.GetTheTime());
+        m.SwitchToNormalTime();
+        Assert.Equal(5f, (float)m.GetTheTime());
     }
 }

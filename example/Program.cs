@@ -36,6 +36,7 @@ public static class Program
         for (int frame = 1; frame <= 24; frame++)
         {
             Time.deltaTime = frameTime;
+            Time.unscaledDeltaTime = frameTime;
             Time.time = frame * frameTime;
             Time.realtimeSinceStartup = frame * frameTime;
             walker.Update();

@@ -20,8 +20,8 @@ public class AnimationManager2D : MonoBehaviour
     public int currFrame;
     public int queuedAnimation;
     /// <summary>
-    /// -1 loops forever, 0 plays once, n plays n extra cycles before stopping or switching to the
-    /// queued animation.
+    /// -1 loops until an animation is queued, 0 plays once, n plays n extra cycles before stopping or
+    /// switching to the queued animation.
     /// </summary>
     public int currAnimationCycles;
     public int currAnimation;
@@ -80,8 +80,13 @@ public class AnimationManager2D : MonoBehaviour
 
     public virtual void RandomFrame()
     {
-        // Random.Range with ints excludes the upper bound, giving 0 to totalCells-1.
-        this.currFrame = UnityEngine.Random.Range(0, (animations[currAnimation]).totalCells);
+        // Random.Range with ints excludes the upper bound, giving 0 to the frame count less one.
+        int frameCount = (animations[currAnimation]).totalCells;
+        if ((animations[currAnimation]).realFrameData.length > 0)
+        {
+            frameCount = (animations[currAnimation]).realFrameData.length;
+        }
+        this.currFrame = UnityEngine.Random.Range(0, frameCount);
     }
 
     /// <summary>
@@ -185,8 +190,8 @@ public class AnimationManager2D : MonoBehaviour
                 frameTime = (1f / (animations[currAnimation]).fps);
             }
         }
-        // Time.deltaTime is used here even when useGlobalDeltaTime is set.
-        this.frameTimeCounter += Time.deltaTime;
+        // Global time steps by the unscaled delta, so the animation runs on while the game is paused.
+        this.frameTimeCounter += (this.useGlobalDeltaTime ? Time.unscaledDeltaTime : Time.deltaTime);
         if (!((this.frameTimeCounter < frameTime)))
         {
             if (usingFrameData)
@@ -219,7 +224,7 @@ public class AnimationManager2D : MonoBehaviour
             }
             else
             {
-                if ((currAnimationCycles != -1))
+                if (((currAnimationCycles != -1)) || ((queuedAnimation != -1)))
                 {
                     CheckQueuedAnimation();
                 }

@@ -124,6 +124,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
+        public static float unscaledDeltaTime;
         public static float time;
         public static float realtimeSinceStartup;
     }

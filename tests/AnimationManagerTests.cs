@@ -193,6 +193,15 @@ public class AnimationManagerTests
         Step(m);
         Assert.Equal(Cell(9), Step(m));
         Assert.True(m.IsAnimating("Attack"));
+
+        // Behind an animation that loops forever, the waiting one starts at the next cycle end too.
+        m.PlayAnimation("Walk");
+        m.PlayAnimation("Attack", true);
+        Step(m);
+        Step(m);
+        Step(m);
+        Assert.Equal(Cell(9), Step(m));
+        Assert.True(m.IsAnimating("Attack"));
     }
 
     [Theory]
@@ -249,7 +258,7 @@ public class AnimationManagerTests
     [MemberData(nameof(Twins))]
     public void RandomFrame_jumps_to_any_frame_of_the_current_animation(Type twin)
     {
-        dynamic m = Make(twin, Anim("Walk", 10, 4));
+        dynamic m = Make(twin, Anim("Walk", 10, 4), Anim("Listed", 10, 4, "8,9,10"));
         m.Start();
         var seen = new HashSet<int>();
 
@@ -260,6 +269,17 @@ public class AnimationManagerTests
         }
 
         Assert.Equal(new HashSet<int> { 0, 1, 2, 3 }, seen);
+
+        // With a frame list the frames are the list's entries, whatever totalCells holds.
+        m.PlayAnimation("Listed");
+        seen.Clear();
+        for (int i = 0; i < 200; i++)
+        {
+            m.RandomFrame();
+            seen.Add((int)m.currFrame);
+        }
+
+        Assert.Equal(new HashSet<int> { 0, 1, 2 }, seen);
     }
 
     [Theory]
@@ -289,5 +309,13 @@ public class AnimationManagerTests
         Assert.Equal(7f, (float)m.GetTheTime());
         m.SwitchToNormalTime();
         Assert.Equal(5f, (float)m.GetTheTime());
+
+        // Paused (deltaTime 0): global time still steps by the unscaled delta, normal time holds.
+        m.Start();
+        Time.unscaledDeltaTime = 0.1f;
+        m.SwitchToGlobalTime();
+        Assert.Equal(Cell(1), Step(m, 0f));
+        m.SwitchToNormalTime();
+        Assert.Equal(Cell(1), Step(m, 0f));
     }
 }

@@ -1,4 +1,3 @@
-#pragma warning disable 672
 using System;
 using UnityScript.Lang;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
-using UnityScript.Lang;
 using UnityEngine;
-using Boo.Lang.Runtime;
 /// <summary>
 /// Sprite-sheet animator that moves this renderer's material texture offset and scale over a
 /// colCount by rowCount grid.
@@ -49,7 +47,7 @@ public class AnimationManager2D : MonoBehaviour
     public virtual void ParseBlock(string block, int animIndex)
     {
         var tmp = new FrameData();
-        tmp.frameIndex = UnityBuiltins.parseInt(block);
+        tmp.frameIndex = int.Parse(block);
         ((animations[animIndex]).realFrameData).Add(tmp);
     }
 
@@ -319,7 +317,7 @@ public class AnimationManager2D : MonoBehaviour
         int i = 0;
         while (i < this.animations.Length)
         {
-            if (RuntimeServices.EqualityOperator((animations[i]).animName, anim))
+            if (object.Equals((animations[i]).animName, anim))
             {
                 return i;
             }

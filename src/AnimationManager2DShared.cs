@@ -1,7 +1,5 @@
 using System;
-using UnityScript.Lang;
 using UnityEngine;
-using Boo.Lang.Runtime;
 /// <summary>
 /// Same as AnimationManager2D but writes to renderer.sharedMaterial, so every renderer using that
 /// material shows the same frame.
@@ -49,7 +47,7 @@ public class AnimationManager2DShared : MonoBehaviour
     public virtual void ParseBlock(string block, int animIndex)
     {
         var tmp = new FrameData();
-        tmp.frameIndex = UnityBuiltins.parseInt(block);
+        tmp.frameIndex = int.Parse(block);
         ((animations[animIndex]).realFrameData).Add(tmp);
     }
 
@@ -307,7 +305,7 @@ public class AnimationManager2DShared : MonoBehaviour
         int i = 0;
         while (i < this.animations.Length)
         {
-            if (RuntimeServices.EqualityOperator((animations[i]).animName, anim))
+            if (object.Equals((animations[i]).animName, anim))
             {
                 return i;
             }

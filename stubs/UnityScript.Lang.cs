@@ -1,7 +1,6 @@
 // Working replacement for the members of UnityScript's runtime library (UnityScript.Lang) that src/
 // calls; UnityScript's own assembly can't be had here.
 using System.Collections;
-using System.Globalization;
 
 namespace UnityScript.Lang
 {
@@ -13,14 +12,6 @@ namespace UnityScript.Lang
         public int length
         {
             get { return Count; }
-        }
-    }
-
-    public static class UnityBuiltins
-    {
-        public static int parseInt(string value)
-        {
-            return int.Parse(value, CultureInfo.InvariantCulture);
         }
     }
 }

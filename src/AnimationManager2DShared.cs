@@ -46,9 +46,9 @@ public class AnimationManager2DShared : MonoBehaviour
     /// </summary>
     public virtual void ParseBlock(string block, int animIndex)
     {
-        var tmp = new FrameData();
-        tmp.frameIndex = int.Parse(block);
-        ((animations[animIndex]).realFrameData).Add(tmp);
+        var frameData = new FrameData();
+        frameData.frameIndex = int.Parse(block);
+        ((animations[animIndex]).realFrameData).Add(frameData);
     }
 
     public virtual void Start()
@@ -316,10 +316,10 @@ public class AnimationManager2DShared : MonoBehaviour
 
     public virtual void QueueAnimation(string anim)
     {
-        int animationByName = GetAnimationByName(anim);
-        if ((animationByName != -1))
+        int animIndex = GetAnimationByName(anim);
+        if ((animIndex != -1))
         {
-            QueueAnimation(animationByName);
+            QueueAnimation(animIndex);
         }
         else
         {
@@ -348,10 +348,10 @@ public class AnimationManager2DShared : MonoBehaviour
 
     public virtual void PlayAnimation(string anim, bool wait, int loopTimes)
     {
-        int animationByName = GetAnimationByName(anim);
-        if ((animationByName != -1))
+        int animIndex = GetAnimationByName(anim);
+        if ((animIndex != -1))
         {
-            PlayAnimation(animationByName, wait, loopTimes);
+            PlayAnimation(animIndex, wait, loopTimes);
         }
         else
         {

@@ -426,8 +426,4 @@ public class AnimationManager2D : MonoBehaviour
         this.queuedAnimation = -1;
         this.currFrame = 0;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -414,8 +414,4 @@ public class AnimationManager2DShared : MonoBehaviour
         this.queuedAnimation = -1;
         this.currFrame = 0;
     }
-
-    public virtual void Main()
-    {
-    }
 }

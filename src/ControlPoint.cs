@@ -49,8 +49,4 @@ public class ControlPoint : MonoBehaviour
         // Color left on green after drawing; nothing here reads it afterwards.
         Gizmos.color = Color.green;
     }
-
-    public virtual void Main()
-    {
-    }
 }

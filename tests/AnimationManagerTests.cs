@@ -186,22 +186,17 @@ public class AnimationManagerTests
         Assert.True(m.IsAnimating("Walk"));
         Assert.Equal(Cell(1), Step(m));
 
-        m.PlayAnimationNoLoop("Walk");
-        m.PlayAnimation("Attack", true);
-        Step(m);
-        Step(m);
-        Step(m);
-        Assert.Equal(Cell(9), Step(m));
-        Assert.True(m.IsAnimating("Attack"));
-
-        // Behind an animation that loops forever, the waiting one starts at the next cycle end too.
-        m.PlayAnimation("Walk");
-        m.PlayAnimation("Attack", true);
-        Step(m);
-        Step(m);
-        Step(m);
-        Assert.Equal(Cell(9), Step(m));
-        Assert.True(m.IsAnimating("Attack"));
+        // Behind Walk played once (0) or looping forever (-1), the waiting one starts at the next cycle end.
+        foreach (int walkCycles in new[] { 0, -1 })
+        {
+            m.PlayAnimation("Walk", false, walkCycles);
+            m.PlayAnimation("Attack", true);
+            Step(m);
+            Step(m);
+            Step(m);
+            Assert.Equal(Cell(9), Step(m));
+            Assert.True(m.IsAnimating("Attack"));
+        }
     }
 
     [Theory]
